@@ -20,8 +20,7 @@ namespace System.Web.UI
 
         public void AddDefinition(string name, ScriptResourceDefinition definition)
         {
-            lock (definicje)
-                definicje[name] = definition;
+            definicje[name] = definition;
         }
     }
 
