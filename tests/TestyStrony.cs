@@ -48,6 +48,7 @@ public class TestyStrony
         Assert.Contains("<span id=\"Label1\" style=\"color:Red;\">Błąd: brak nazwy użytkownika</span>", strona.Post("", "x"));
         Assert.Contains("<span id=\"Label1\" style=\"color:Red;\">Błąd: brak treści wpisu</span>", strona.Post("Ala", ""));
         Assert.Equal("", strona.Plik("Wpisy.xml"));
+        Assert.Contains("<span id=\"Label1\">Wpisy:<P>", strona.Post("Ala", "x"));
     }
 
     [Fact]
