@@ -112,15 +112,15 @@ namespace KsięgaGości
         private void zapamiętajNazwęUżytkownika(String nazwaUżytkownika)
         {
             // The name is stored as given, so a later read returns it unchanged for the text box.
-            HttpCookie ciasteczkoZdaNazwąUżytkownika = new HttpCookie(
+            HttpCookie ciasteczkoZNazwąUżytkownika = new HttpCookie(
             idNazwaUżytkownika, nazwaUżytkownika); 
             //tworzy nowy obiekt typu HttpCookie
             // w pierwszym polu wpisany jest użyty wcześniej klucz dla ID nazwy użytkownika
             // w drugim polu jest nazwa użytkownika
-            ciasteczkoZdaNazwąUżytkownika.Expires = DateTime.Now.AddDays(3); 
+            ciasteczkoZNazwąUżytkownika.Expires = DateTime.Now.AddDays(3); 
             //ustawia wygaśnięcie 3 dni od aktualnego czasu
 
-            Response.Cookies.Add(ciasteczkoZdaNazwąUżytkownika); //dodaje cookie do istniejących już cookie
+            Response.Cookies.Add(ciasteczkoZNazwąUżytkownika); //dodaje cookie do istniejących już cookie
         }
        
         /// <summary>
