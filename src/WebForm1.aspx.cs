@@ -24,7 +24,7 @@ namespace KsięgaGości
         protected void Page_Init(object sender, EventArgs e)
         {
             // The cookie only fills an empty box, so it never replaces text already present.
-            if ((TextBox1.Text) == "") //sprawdza czy spełnione zostały podane warunki
+            if (TextBox1.Text == "") //sprawdza czy spełnione zostały podane warunki
             {
                 String nazwaUżytkownikaZcookie = przypomnijNazwęUżytkownika(); //wywołuje metodę służącą
                 //do przypomnienia nazwy użytkownika
